@@ -1,0 +1,244 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+
+public class IncsectSpawnScript : MonoBehaviour
+{
+    public GameObject[] insects;
+    public GameObject[] otherInsects;
+    public GameObject[] spawnPoints;
+
+    public List<GameObject> objOnScreen = new List<GameObject>();
+    public static Vector3 screenSize;
+
+    GameObject selectedSpawnPoint;
+    int randomNumber, insect;
+
+    float insectSpawnTimer = 2.5f;
+    private float bugRemoveTimer = 8.5f;
+    private float extraIncectTimer = 25f;
+    private int currentWave = 1;
+    public List<GameObject> objForNextWave = new List<GameObject>();
+    private static int bugCounter = 0;
+    public GameObject bigAntBug;
+
+    // Use this for initialization
+    void Start()
+    {
+        insectSpawnTimer = 2.5f;
+        bugRemoveTimer = 8.5f;
+        extraIncectTimer = 25f;
+        LevelManager.bugSpeedMultiplier = 1f;
+        GameManager.isGameOver = false;
+        setSpawnPoints();
+    }
+
+    void setSpawnPoints()
+    {
+        screenSize = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        spawnPoints[0].transform.position = new Vector3(0, screenSize.y + 1, 0);
+        spawnPoints[1].transform.position = new Vector3(screenSize.x/1.5f, screenSize.y + 1, 0);
+        spawnPoints[2].transform.position = new Vector3(-screenSize.x/1.5f, screenSize.y + 1, 0);
+        spawnPoints[3].transform.position = new Vector3(screenSize.x/2.75f, screenSize.y + 1, 0);
+        spawnPoints[4].transform.position = new Vector3(-screenSize.x/2.75f, screenSize.y + 1, 0);
+        StartCoroutine(InstantiateInsect());
+        StartCoroutine(spawnExtraBugs());
+        // after 8.5 sec remove  bug 
+        StartCoroutine(removeInsectFromScreen());
+    }
+
+
+    void Update()
+    {
+        #if UNITY_ANDROID
+        if(Input.GetKeyDown(KeyCode.Escape)){
+           string sceneName = LevelManager.GetInstance().getCurrentSceneName(); 
+            if(sceneName.Equals("PlayScene")){
+                SceneManager.LoadScene("StartScene");
+            }
+        }
+        #endif
+    }
+
+
+    IEnumerator addBigAnt()
+    {
+    StopCoroutine(InstantiateInsect());
+    StopCoroutine(spawnExtraBugs());
+        StopCoroutine(removeInsectFromScreen());
+        yield return new WaitForSeconds(0.5f);
+        GameObject bigBug;
+        bigBug = Instantiate(bigAntBug, spawnPoints[Random.Range(0, 3)].transform.position, Quaternion.identity);
+
+        bigBug.transform.parent = selectedSpawnPoint.transform;
+        bigBug.AddComponent<InsectType1>();
+        objOnScreen.Add(bigBug);
+        yield return new WaitForSeconds(8f);
+        if (objOnScreen.Count > 0)
+        {
+            removeOldBugs();
+        }
+        StartCoroutine(InstantiateInsect());
+        StartCoroutine(spawnExtraBugs());
+        StartCoroutine(removeInsectFromScreen());
+    }
+
+    IEnumerator removeInsectFromScreen()
+    {
+        yield return new WaitForSeconds(bugRemoveTimer);
+        if (objOnScreen.Count > 0)
+        {
+            removeOldBugs();
+        }
+        yield return new WaitForSeconds(1f);
+
+        // this is difficulty mechanism for this game
+        if(ScoreScript.getScore() >= 47 * currentWave){
+
+            currentWave++;
+            int randomNo = Random.Range(0, 100);
+            if (randomNo > 95){
+                      StartCoroutine(addBigAnt());
+            }
+            if(ScoreScript.getScore() < 250){
+                insectSpawnTimer *= Random.Range(0.755f, 0.85f);
+                extraIncectTimer -= Random.Range(1.51f, 2.51f);
+                LevelManager.bugSpeedMultiplier -= Random.Range(0.05f, 0.09f);
+            }else{
+                insectSpawnTimer *= Random.Range(0.93f, 0.98f);
+                extraIncectTimer -= Random.Range(0.1f, 0.51f);
+                LevelManager.bugSpeedMultiplier -= Random.Range(0.03f, 0.05f);
+            }
+
+
+            Debug.LogError("insectSpawnTimer : "+insectSpawnTimer+" ~ extraIncectTimer : "+extraIncectTimer + " ~ bugSpeedMultiplier : "+ LevelManager.bugSpeedMultiplier);
+        }
+
+        if (!GameManager.isGameOver)
+        {
+            StartCoroutine(removeInsectFromScreen());
+        }
+    }
+
+    void removeOldBugs()
+    {
+        if (!GameManager.isGameOver)
+        {
+            foreach (GameObject currentBug in objOnScreen)
+            {
+                if (!currentBug.GetComponent<Animator>().enabled || currentBug.transform.localPosition.y < -12f || currentBug.transform.position.y < -10f)
+                {
+                    Destroy(currentBug);
+                }
+                else
+                {
+                    objForNextWave.Add(currentBug);
+                }
+            }
+            objOnScreen.Clear();
+            objOnScreen.AddRange(objForNextWave);
+            objForNextWave.Clear();
+        }
+        else
+        {
+            objOnScreen.Clear();
+            objForNextWave.Clear();
+        }
+    }
+
+
+    IEnumerator InstantiateInsect()
+    {
+        randomNumber = Random.Range(0, spawnPoints.Length);
+
+        insect = Random.Range(0, 4);
+
+        selectedSpawnPoint = spawnPoints[randomNumber];
+
+        int SpawnRandomNumber = Random.Range(0, 9);
+
+        GameObject newI;
+
+
+        newI = Instantiate(insects[insect], selectedSpawnPoint.transform.position, Quaternion.identity);
+        newI.transform.parent = selectedSpawnPoint.transform;
+        addPathScript(newI);
+
+
+          if (SpawnRandomNumber == 1)
+        {
+            if (Random.Range(0, 100) > 70)
+            {
+                insect = Random.Range(0, insects.Length);
+            }
+            newI = Instantiate(insects[insect], selectedSpawnPoint.transform.position, Quaternion.identity);
+            newI.transform.parent = selectedSpawnPoint.transform;
+            addPathScript(newI);
+        }
+        else if (SpawnRandomNumber <= 6)
+        {
+            selectedSpawnPoint = spawnPoints[0];
+            newI = Instantiate(insects[insect], selectedSpawnPoint.transform.position, Quaternion.identity);
+            newI.transform.parent = selectedSpawnPoint.transform;
+            addPathScript(newI, 1);
+
+            if (SpawnRandomNumber == 3)
+            {
+                if (Random.Range(0, 50) > 25)
+                {
+                    selectedSpawnPoint = spawnPoints[1];
+                }
+                else
+                {
+                    selectedSpawnPoint = spawnPoints[2];
+                }
+                newI = Instantiate(insects[insect], selectedSpawnPoint.transform.position, Quaternion.identity);
+                newI.transform.parent = selectedSpawnPoint.transform;
+                addPathScript(newI, 1);
+            }
+        }
+
+        yield return new WaitForSeconds(insectSpawnTimer);
+
+        if (!GameManager.isGameOver)
+        {
+            StartCoroutine(InstantiateInsect());
+        }
+    }
+
+    IEnumerator spawnExtraBugs()
+    {
+        yield return new WaitForSeconds (extraIncectTimer);
+        insect = Random.Range(0, otherInsects.Length); 
+
+        GameObject newI = Instantiate(otherInsects[insect], spawnPoints[Random.Range(0, 3)].transform.position, Quaternion.identity);
+        newI.transform.parent = selectedSpawnPoint.transform;
+        objOnScreen.Add(newI);
+
+        if (!GameManager.isGameOver)
+        {
+            StartCoroutine(spawnExtraBugs());
+        }
+    }
+
+    void addPathScript(GameObject go, int ScriptType = 0)
+    {
+        go.name = "@Ant-" + bugCounter++;
+        objOnScreen.Add(go);
+        int rand = Random.Range(0, 10);
+        if (rand > 6 || ScriptType != 0)
+        { // if type 1 then path2
+            go.AddComponent<path2>();
+        }
+        else if (rand < 1)
+        {
+            go.AddComponent<path3>();
+        }
+        else
+        {
+            go.AddComponent<InsectType1>();
+        }
+    }
+
+}
