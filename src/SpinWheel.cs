@@ -73,7 +73,7 @@ public class SpinWheel : MonoBehaviour {
 	void startCowndownTimer(){
 		txtReward.text = "Next Free Spin in\n"+ minRemaining.ToString("D2")+" : "+ secRemaining.ToString("D2");
 		secRemaining--;
-		if (secRemaining==0 && minRemaining > 0) {
+		if (secRemaining<=0 && minRemaining > 0) {
 			secRemaining = 59;
 			minRemaining--;
 		}

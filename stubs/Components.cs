@@ -202,8 +202,8 @@ namespace UnityEngine
             var raw = new MemoryStream();
             using (var z = new ZLibStream(raw, CompressionLevel.Optimal, true))
                 for (int y = 0; y < height; y++) z.Write(new byte[1 + 3 * width]);
-            var png = new MemoryStream(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            png.Position = 8;
+            var png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
             byte[] header = new byte[13];
             Big(header, 0, width);
             Big(header, 4, height);
