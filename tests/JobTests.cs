@@ -78,7 +78,7 @@ public class JobTests
         Assert.Empty(All<BeeMovement>().Concat<Component>(All<BeeCrossMovement>()).Concat(All<DotBugScript>()));
         Run("wait 23");
         Assert.NotEmpty(All<BeeMovement>().Concat<Component>(All<BeeCrossMovement>()).Concat(All<DotBugScript>()));
-        Assert.DoesNotContain(Engine.Objects, o => o.name == ants[0].name);
+        Assert.All(ants, a => Assert.True(a == null));
     }
 
     [Fact]
