@@ -40,11 +40,6 @@ public class PurchaseHandler : MonoBehaviour, IStoreListener
         controller = storeController;
     }
 
-    public void OnInitializeFailed(InitializationFailureReason error)
-    {
-        Debug.Log("Store failed to initialize: " + error);
-    }
-
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
     {
         // Bought spins are banked and bypass the wheel's hour.

@@ -52,16 +52,14 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public GameObject gameObject => collider.gameObject;
     }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Force }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) => velocity = velocity + force / mass;
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity = velocity + force;
     }
 
     public class BoxCollider : Component
@@ -290,9 +288,8 @@ namespace UnityEngine
     /// <summary>No network is reached: a request is done at once, and its texture is blank.</summary>
     public class WWW
     {
-        public string url;
         public Texture2D texture = new Texture2D(8, 8);
-        public WWW(string url) { this.url = url; }
+        public WWW(string url) { }
     }
 
     public class WWWForm

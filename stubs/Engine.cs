@@ -80,7 +80,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
     }
 
     public class Behaviour : Component
@@ -194,15 +193,13 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class Coroutine : YieldInstruction
+    public class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -257,7 +254,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 1 / 60f;
-        public static float timeScale = 1;
     }
 
     public static class Debug

@@ -99,9 +99,8 @@ namespace Facebook.Unity
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
     public enum PurchaseFailureReason { PaymentDeclined, ProductUnavailable }
-    public enum InitializationFailureReason { PurchasingUnavailable }
 
     public class ProductDefinition
     {
@@ -128,7 +127,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
     }

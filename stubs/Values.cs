@@ -105,13 +105,12 @@ namespace UnityEngine
         public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { None, Escape }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position;
     }
 
     /// <summary>Touches, set by the host, with the mouse simulated from the first one as on a phone.</summary>
@@ -122,7 +121,7 @@ namespace UnityEngine
         internal static KeyCode key;
         public static Vector3 mousePosition { get; internal set; }
         public static int touchCount => held || up ? 1 : 0;
-        public static Touch GetTouch(int index) => new Touch { phase = phase, position = mousePosition };
+        public static Touch GetTouch(int index) => new Touch { phase = phase };
         public static bool GetMouseButtonDown(int button) => down;
         public static bool GetMouseButton(int button) => held;
         public static bool GetMouseButtonUp(int button) => up;

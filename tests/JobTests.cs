@@ -140,10 +140,10 @@ public class JobTests
             Engine.Frame();
         }
         Assert.Equal(3, line.positions.Count);
-        Assert.Equal(3, line.GetComponents<BoxCollider>().Length);
+        Assert.Equal(3, line.gameObject.GetComponents<BoxCollider>().Length);
         Run("drag 250 896 620 896");
         Assert.Empty(line.positions);
-        Assert.Empty(line.GetComponents<BoxCollider>());
+        Assert.Empty(line.gameObject.GetComponents<BoxCollider>());
         Assert.Equal("Bug1_slice", bug.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("1", Text("Score"));
     }
