@@ -40,7 +40,7 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject copy = Clone(original, map);
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
-                for (Type t = pair.Key.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+                for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         object v = f.GetValue(pair.Key);

@@ -208,6 +208,7 @@ public class JobTests
     {
         Play();
         GameObject dot = Spawn(s => s.otherInsects[2], "dot");
+        Assert.False(dot.GetComponent<InsectScript>().enabled);
         Run("tap dot");
         Assert.Same(dot.GetComponent<DotBugScript>()._controller, dot.GetComponent<Animator>().runtimeAnimatorController);
         Assert.True(dot.GetComponent<InsectScript>().enabled);
