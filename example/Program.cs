@@ -150,13 +150,14 @@ public static class Program
     }
 
     /// <summary>A bug prefab: its sprite, animator, collider, body and the sprites its script names.</summary>
-    static GameObject Bug(GameObject prefabs, string name, params Type[] scripts)
+    static GameObject Bug(GameObject parent, string name, params Type[] scripts)
     {
-        GameObject go = Obj(name, 0, 0, prefabs);
+        GameObject go = Obj(name, 0, 0, parent);
         go.AddComponent<SpriteRenderer>().sprite = new Sprite(name);
         go.AddComponent<Animator>();
         go.AddComponent<BoxCollider2D>();
-        go.AddComponent<Rigidbody2D>();
+        // A prefab has a body; the orbiting bee is carried by its insect.
+        if (parent.name == "Prefabs") go.AddComponent<Rigidbody2D>();
         foreach (Type t in scripts) go.AddComponent(t);
         foreach (Component c in go.GetComponents<Component>())
         {
@@ -177,7 +178,6 @@ public static class Program
         GameObject orbiting = Bug(prefabs, "Bug3", typeof(InsectScript));
         GameObject bee = Bug(orbiting, "OrbitBee", typeof(BeeRotateArround));
         bee.transform.localPosition = new Vector3(1.5f, 0);
-        UnityEngine.Object.Destroy(bee.GetComponent<Rigidbody2D>());
         bee.GetComponent<BeeRotateArround>().target = orbiting.transform;
         orbiting.GetComponent<InsectScript>().beeScript = bee.GetComponent<BeeRotateArround>();
         var insects = new List<GameObject> { Bug(prefabs, "Bug1", typeof(InsectScript)), Bug(prefabs, "Bug2", typeof(InsectScript)), orbiting, Bug(prefabs, "Bug4", typeof(InsectScript)) };
@@ -208,6 +208,7 @@ public static class Program
         BoxCollider2D edge = bottom.AddComponent<BoxCollider2D>();
         edge.isTrigger = true;
         edge.size = new Vector2(20, 1);
+        // In the second mode the bottom edge's lives are Life's; ScoreScript only keeps the score there.
         ScoreScript score = (second ? Obj("Scores") : bottom).AddComponent<ScoreScript>();
         score.scoreText = Label("Score", null, 4.5f);
         score.txtLifeCounter = Label("LifeCounter", null, 4);

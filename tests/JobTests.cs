@@ -35,7 +35,7 @@ public class JobTests
         Run("wait 1.6", "send LevelManager loadLevel " + scene, "wait 0.1");
     }
 
-    /// <summary>Puts a copy of a spawner's prefab at the top, as the spawner does, and names it.</summary>
+    /// <summary>Puts a copy of one of the spawner's prefabs at (0, y), as the spawner copies them, and names it.</summary>
     static GameObject Spawn(Func<IncsectSpawnScript, GameObject> prefab, string name, float y = 2)
     {
         GameObject bug = UnityEngine.Object.Instantiate(prefab(UnityEngine.Object.FindObjectOfType<IncsectSpawnScript>()), new Vector3(0, y), Quaternion.identity);
