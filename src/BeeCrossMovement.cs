@@ -36,6 +36,7 @@ public class BeeCrossMovement : MonoBehaviour
     {
         print("Ouchhh");
         LeanTween.pause(this.gameObject);
+        GetComponent<BoxCollider2D>().enabled = false;
         GetComponent<Animator>().enabled = false;
         SoundManager.GetInstance().PlaySound("minion", false);
         GetComponent<SpriteRenderer>().sprite = killSprite;

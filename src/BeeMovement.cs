@@ -16,6 +16,7 @@ public class BeeMovement : MonoBehaviour
     {
         print("Ouchhh");
         LeanTween.pause(this.gameObject);
+        GetComponent<BoxCollider2D>().enabled = false;
         GetComponent<Animator>().enabled = false;
         SoundManager.GetInstance().PlaySound("minion", false);
         GetComponent<SpriteRenderer>().sprite = killSprite;

@@ -48,6 +48,7 @@ public class BeeRotateArround : MonoBehaviour
     {
         print("Ouchhh");
         LeanTween.pause(this.gameObject);
+        GetComponent<BoxCollider2D>().enabled = false;
         // The animator is optional on this prefab, so it is checked before being disabled.
         if(GetComponent<Animator>()){
             GetComponent<Animator>().enabled = false;

@@ -42,10 +42,10 @@ public class IncsectSpawnScript : MonoBehaviour
         spawnPoints[2].transform.position = new Vector3(-screenSize.x/1.5f, screenSize.y + 1, 0);
         spawnPoints[3].transform.position = new Vector3(screenSize.x/2.75f, screenSize.y + 1, 0);
         spawnPoints[4].transform.position = new Vector3(-screenSize.x/2.75f, screenSize.y + 1, 0);
-        StartCoroutine(InstantiateInsect());
-        StartCoroutine(spawnExtraBugs());
+        StartCoroutine("InstantiateInsect");
+        StartCoroutine("spawnExtraBugs");
         // after 8.5 sec remove  bug 
-        StartCoroutine(removeInsectFromScreen());
+        StartCoroutine("removeInsectFromScreen");
     }
 
 
@@ -64,10 +64,10 @@ public class IncsectSpawnScript : MonoBehaviour
 
     IEnumerator addBigAnt()
     {
-    StopCoroutine(InstantiateInsect());
-    StopCoroutine(spawnExtraBugs());
-        StopCoroutine(removeInsectFromScreen());
         yield return new WaitForSeconds(0.5f);
+    StopCoroutine("InstantiateInsect");
+    StopCoroutine("spawnExtraBugs");
+        StopCoroutine("removeInsectFromScreen");
         GameObject bigBug;
         bigBug = Instantiate(bigAntBug, spawnPoints[Random.Range(0, 3)].transform.position, Quaternion.identity);
 
@@ -79,9 +79,9 @@ public class IncsectSpawnScript : MonoBehaviour
         {
             removeOldBugs();
         }
-        StartCoroutine(InstantiateInsect());
-        StartCoroutine(spawnExtraBugs());
-        StartCoroutine(removeInsectFromScreen());
+        StartCoroutine("InstantiateInsect");
+        StartCoroutine("spawnExtraBugs");
+        StartCoroutine("removeInsectFromScreen");
     }
 
     IEnumerator removeInsectFromScreen()
@@ -110,6 +110,9 @@ public class IncsectSpawnScript : MonoBehaviour
                 extraIncectTimer -= Random.Range(0.1f, 0.51f);
                 LevelManager.bugSpeedMultiplier -= Random.Range(0.03f, 0.05f);
             }
+            insectSpawnTimer = Mathf.Max(insectSpawnTimer, 0.25f);
+            extraIncectTimer = Mathf.Max(extraIncectTimer, 2.5f);
+            LevelManager.bugSpeedMultiplier = Mathf.Max(LevelManager.bugSpeedMultiplier, 0.1f);
 
 
             Debug.LogError("insectSpawnTimer : "+insectSpawnTimer+" ~ extraIncectTimer : "+extraIncectTimer + " ~ bugSpeedMultiplier : "+ LevelManager.bugSpeedMultiplier);
@@ -117,7 +120,7 @@ public class IncsectSpawnScript : MonoBehaviour
 
         if (!GameManager.isGameOver)
         {
-            StartCoroutine(removeInsectFromScreen());
+            StartCoroutine("removeInsectFromScreen");
         }
     }
 
@@ -203,7 +206,7 @@ public class IncsectSpawnScript : MonoBehaviour
 
         if (!GameManager.isGameOver)
         {
-            StartCoroutine(InstantiateInsect());
+            StartCoroutine("InstantiateInsect");
         }
     }
 
@@ -218,7 +221,7 @@ public class IncsectSpawnScript : MonoBehaviour
 
         if (!GameManager.isGameOver)
         {
-            StartCoroutine(spawnExtraBugs());
+            StartCoroutine("spawnExtraBugs");
         }
     }
 

@@ -42,7 +42,7 @@ public class IncsectSpawnScript1 : MonoBehaviour
         spawnPoints[2].transform.position = new Vector3(-screenSize.x/1.5f, screenSize.y + 1, 0);
         spawnPoints[3].transform.position = new Vector3(screenSize.x/2.75f, screenSize.y + 1, 0);
         spawnPoints[4].transform.position = new Vector3(-screenSize.x/2.75f, screenSize.y + 1, 0);
-        StartCoroutine(InstantiateInsect());
+        StartCoroutine("InstantiateInsect");
     }
 
 
@@ -61,10 +61,10 @@ public class IncsectSpawnScript1 : MonoBehaviour
 
     IEnumerator addBigAnt()
     {
-        StopCoroutine(InstantiateInsect());
-        StopCoroutine(spawnExtraBugs());
-        StopCoroutine(removeInsectFromScreen());
         yield return new WaitForSeconds(0.5f);
+        StopCoroutine("InstantiateInsect");
+        StopCoroutine("spawnExtraBugs");
+        StopCoroutine("removeInsectFromScreen");
         GameObject bigBug;
         bigBug = Instantiate(bigAntBug, spawnPoints[Random.Range(0, 3)].transform.position, Quaternion.identity);
 
@@ -76,8 +76,9 @@ public class IncsectSpawnScript1 : MonoBehaviour
         {
             removeOldBugs();
         }
-        StartCoroutine(InstantiateInsect());
-        StartCoroutine(removeInsectFromScreen());
+        StartCoroutine("InstantiateInsect");
+        StartCoroutine("spawnExtraBugs");
+        StartCoroutine("removeInsectFromScreen");
     }
 
     IEnumerator removeInsectFromScreen()
@@ -101,6 +102,9 @@ public class IncsectSpawnScript1 : MonoBehaviour
                 insectSpawnTimer *= Random.Range(0.755f, 0.85f);
                 extraIncectTimer -= Random.Range(2.01f, 3.51f);
                 LevelManager.bugSpeedMultiplier -= Random.Range(0.05f, 0.10f);
+                insectSpawnTimer = Mathf.Max(insectSpawnTimer, 0.25f);
+                extraIncectTimer = Mathf.Max(extraIncectTimer, 2.5f);
+                LevelManager.bugSpeedMultiplier = Mathf.Max(LevelManager.bugSpeedMultiplier, 0.1f);
            
 
 
@@ -109,7 +113,7 @@ public class IncsectSpawnScript1 : MonoBehaviour
        
         if (!GameManager.isGameOver)
         {
-            StartCoroutine(removeInsectFromScreen());
+            StartCoroutine("removeInsectFromScreen");
         }
     }
 
@@ -145,7 +149,7 @@ public class IncsectSpawnScript1 : MonoBehaviour
        
         randomNumber = Random.Range(0, spawnPoints.Length);
 
-        insect = number;
+        insect = number % insects.Length;
 
         selectedSpawnPoint = spawnPoints[randomNumber];
 
@@ -159,7 +163,7 @@ public class IncsectSpawnScript1 : MonoBehaviour
         addPathScript(newI);
 
         number++;
-        if(number > 3){
+        if(number == 4){
 
           StartCoroutine("spawnExtraBugs");
 
@@ -169,7 +173,7 @@ public class IncsectSpawnScript1 : MonoBehaviour
 
         if (!GameManager.isGameOver)
         {
-            StartCoroutine(InstantiateInsect());
+            StartCoroutine("InstantiateInsect");
         }
     }
 
@@ -185,7 +189,7 @@ public class IncsectSpawnScript1 : MonoBehaviour
 
         if (!GameManager.isGameOver)
         {
-            StartCoroutine(spawnExtraBugs());
+            StartCoroutine("spawnExtraBugs");
         }
     }
 

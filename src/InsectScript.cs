@@ -81,6 +81,8 @@ public class InsectScript : MonoBehaviour
 
     public void Slice()
     {
+        // Only the bug under the pointer counts a slice.
+        if (c_collider2d != Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition))) return;
          if(tapImg.name.Equals("Bug_2_5") && counter < 3){
            counter++; 
         }else if(isBigAnt && counter < 20){

@@ -34,9 +34,9 @@ public class Life : MonoBehaviour
     }
 
      /// <summary>
-     /// Each trigger entry costs one life. Counts 1, 2 and 3 each hide one icon, and the third also
-     /// opens the game over panel. Collisions share the same counter, so they also move it toward
-     /// game over.
+     /// Each trigger entry costs one life. Counts 1 and 2 each hide one icon; the first entry at 3 or
+     /// more hides the last one, ends the game and opens the game over panel. Collisions share the
+     /// same counter, so they also move it toward game over.
      /// </summary>
      void OnTriggerEnter2D(Collider2D other)
     {
@@ -54,9 +54,10 @@ public class Life : MonoBehaviour
                 Debug.LogError("==life-2==");
             }
 
-            if (counter == 3)
+            if (counter >= 3 && life3.activeSelf)
             {
                 life3.SetActive(false);
+                GameManager.isGameOver = true;
                 GameOver.SetActive(true);
                  // The ad is only shown if one has finished loading. Otherwise game over goes
                  // ahead without it.

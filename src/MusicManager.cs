@@ -25,9 +25,8 @@ public class MusicManager : MonoBehaviour
 
         _audioSource = GetComponent<AudioSource>();
         _audioSource.playOnAwake = true;
-        // With no saved key, GetFloat returns 0, so a first run starts muted until setMusicVolume
-        // is called.
-        musicVolume = PlayerPrefs.GetFloat("MusicVolume");
+        // With no saved key, a first run plays at full volume until setMusicVolume is called.
+        musicVolume = PlayerPrefs.GetFloat("MusicVolume", 1f);
         _audioSource.volume = musicVolume;
 
 

@@ -121,7 +121,7 @@ public class ScoreScript : MonoBehaviour {
 
 
 		// The fixed file name means each share overwrites the last capture.
-		File.WriteAllBytes(Application.dataPath + "/../SavedScreen.png", bytes);
+		File.WriteAllBytes(Application.persistentDataPath + "/SavedScreen.png", bytes);
 		fbScript.getInstance().shareMessage();
 
 

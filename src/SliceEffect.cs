@@ -39,7 +39,7 @@ public class SliceEffect : MonoBehaviour {
 				// One collider is added per moved frame, and all of them are removed on
 				// TouchPhase.Ended.
 				BoxCollider bc = lineGO.AddComponent<BoxCollider>();
-				bc.transform.position = lineRenderer.transform.position;
+				bc.center = Camera.main.ScreenToWorldPoint (tempV);
 				bc.size = new Vector3(0.1f, 0.1f, 0.1f);
 			}
 			if (touch.phase == TouchPhase.Ended) {

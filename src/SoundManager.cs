@@ -27,9 +27,8 @@ public class SoundManager : MonoBehaviour{
 
 		_audioSource.playOnAwake = false;
 
-		// GetFloat returns 0 when the key is absent, so volume stays 0 until setSoundVolume stores
-		// a value.
-		soundVolume = PlayerPrefs.GetFloat ("SoundVolume");
+		// Full volume until setSoundVolume stores a value.
+		soundVolume = PlayerPrefs.GetFloat ("SoundVolume", 1.0f);
 		_audioSource.volume = soundVolume;
 
 

@@ -49,7 +49,7 @@ public class fbScript : MonoBehaviour {
 	public void shareMessage(){
 		// ScoreScript.shareOnFB saves the screen here just before.
 		WWWForm form = new WWWForm ();
-		form.AddBinaryData ("image", File.ReadAllBytes (Application.dataPath + "/../SavedScreen.png"), "SavedScreen.png");
+		form.AddBinaryData ("image", File.ReadAllBytes (Application.persistentDataPath + "/SavedScreen.png"), "SavedScreen.png");
 		form.AddField ("message", "My score: " + ScoreScript.getScore ());
 		FB.API ("/me/photos", HttpMethod.POST, result => Debug.Log (result.Error ?? "Shared on Facebook"), form);
 	}

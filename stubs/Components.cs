@@ -65,6 +65,7 @@ namespace UnityEngine
     public class BoxCollider : Component
     {
         public Vector3 size = Vector3.one;
+        public Vector3 center;
     }
 
     public static class Physics2D
@@ -272,7 +273,7 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key) => All().TryGetValue(key, out object v) && v is int i ? i : 0;
-        public static float GetFloat(string key) => All().TryGetValue(key, out object v) && v is float f ? f : 0;
+        public static float GetFloat(string key, float defaultValue = 0) => All().TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key) => All().TryGetValue(key, out object v) && v is string s ? s : "";
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);

@@ -98,7 +98,8 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
-        internal bool activeSelf = true, kept;
+        internal bool kept;
+        public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; }
 
         public GameObject(string name = "New Game Object")
@@ -230,13 +231,15 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Run(new Coroutine { owner = this, routine = routine });
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Send(this, methodName));
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.ForEach(r => r.done |= r.routine == routine);
+        public Coroutine StartCoroutine(string methodName) =>
+            Engine.Run(new Coroutine { owner = this, routine = (IEnumerator)Engine.Send(this, methodName), invoked = methodName });
+        /// <summary>Stops the coroutines started by this name, and Invokes of it.</summary>
+        public void StopCoroutine(string methodName) => Engine.routines.ForEach(r => r.done |= r.owner == this && r.invoked == methodName);
 
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.Run(new Coroutine { owner = this, routine = Invoker(methodName, time, repeatRate), invoked = methodName });
-        public void CancelInvoke(string methodName) => Engine.routines.ForEach(r => r.done |= r.owner == this && r.invoked == methodName);
+        public void CancelInvoke(string methodName) => StopCoroutine(methodName);
 
         IEnumerator Invoker(string methodName, float time, float repeatRate)
         {

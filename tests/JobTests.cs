@@ -91,6 +91,21 @@ public class JobTests
         Assert.Contains("insectSpawnTimer : ", output.ToString());
     }
 
+    static int[] Ants() => Engine.Objects.Where(o => o.name.StartsWith("@Ant-")).Select(o => int.Parse(o.name.Substring(5))).ToArray();
+
+    [Fact]
+    public void ABigAntWavePausesTheSpawnersUntilItGoes()
+    {
+        Play(rewardLife: 100000);
+        ScoreScript.newScore = 47 * 1000;
+        for (int i = 0; i < 1200 && !Engine.Objects.Any(o => o.activeInHierarchy && o.name == "BigAnt(Clone)"); i++) Run("wait 0.5");
+        int last = Ants().Max();
+        Run("wait 7");
+        Assert.Equal(last, Ants().Max());
+        Run("wait 2");
+        Assert.True(Ants().Max() > last);
+    }
+
     [Fact]
     public void TapKillsAnInsectForItsPoints()
     {
@@ -114,6 +129,7 @@ public class JobTests
         Engine.Frame();
         Assert.Equal("1", Text("Score"));
         GameObject ant = Spawn(s => s.bigAntBug, "ant");
+        Run("drag 50 200 300 200"); // a slide that misses the ant counts nothing on it
         int taps = 0;
         while (ant.GetComponent<BoxCollider2D>().enabled && taps++ < 30) Run("tap ant");
         Assert.Equal(6, taps);
@@ -140,7 +156,7 @@ public class JobTests
             Engine.Frame();
         }
         Assert.Equal(3, line.positions.Count);
-        Assert.Equal(3, line.gameObject.GetComponents<BoxCollider>().Length);
+        Assert.Equal(line.positions, line.gameObject.GetComponents<BoxCollider>().Select(c => c.center));
         Run("drag 250 896 620 896");
         Assert.Empty(line.positions);
         Assert.Empty(line.gameObject.GetComponents<BoxCollider>());
@@ -326,7 +342,10 @@ public class JobTests
     [Fact]
     public void VolumesAreKeptFromRunToRunAndZeroIsSilent()
     {
-        Run("wait 1.6", "send SoundManager setSoundVolume 0.5", "send MusicManager setMusicVolume 0.3");
+        Run("wait 1.6", "send SoundManager PlaySound minion", "send MusicManager PlayMusic minion");
+        Assert.Contains("SoundManager plays minion at volume 1", output.ToString());
+        Assert.Contains("MusicManager plays minion at volume 1", output.ToString());
+        Run("send SoundManager setSoundVolume 0.5", "send MusicManager setMusicVolume 0.3");
         Program.Start();
         Play();
         Spawn(s => s.insects[0], "bug");
@@ -357,10 +376,14 @@ public class JobTests
         string[] sprites = Engine.Objects.Where(o => o.name.StartsWith("@Ant-")).Select(o => o.GetComponent<SpriteRenderer>().sprite.name).ToArray();
         Assert.Equal(new[] { "Bug1", "Bug2", "Bug3", "Bug4" }, sprites);
         Assert.NotEmpty(All<BeeMovement>());
+        Run("wait 2.4");
+        Assert.Equal(6, Ants().Length);
+        Assert.Single(All<BeeMovement>());
         Assert.NotNull(Find("Heart3"));
         Run("wait 12");
         Assert.Null(Find("Heart3"));
         Assert.NotNull(Find("GameOver"));
+        Assert.True(GameManager.isGameOver);
         Assert.Contains("Appodeal: test ad 1 shown", output.ToString());
     }
 
