@@ -153,8 +153,6 @@ public class IncsectSpawnScript1 : MonoBehaviour
 
         selectedSpawnPoint = spawnPoints[randomNumber];
 
-        int SpawnRandomNumber = 0;
-
         GameObject newI;
 
 
